@@ -27,7 +27,7 @@ static string Status()
     var player = UnityEngine.Object.FindObjectOfType<PlayerControler>();
     var camera = UnityEngine.Object.FindObjectOfType<CameraController>();
     return $"scene {SceneManager.GetActiveScene().buildIndex}"
-        + (player ? $" | player {Show(player.transform.position)} velocity {Show(player.GetComponent<Rigidbody2D>().velocity)} facing {(player.GetComponent<SpriteRenderer>().flipX ? "left" : "right")}" : "")
+        + (player ? $" | player {Body(player)} facing {(player.GetComponent<SpriteRenderer>().flipX ? "left" : "right")}" : "")
         + (camera ? $" | camera {Show(camera.transform.position)}" : "")
         + Monster<MovableMonster>() + Monster<FlyingMonster>() + Monster<MovableAndBouncingMonster>()
         + $" | bullets {PlayerLoop.objects.Count(o => o.GetComponent<Bullet>())}";
@@ -36,7 +36,9 @@ static string Status()
 static string Monster<T>() where T : Monster
 {
     var monster = UnityEngine.Object.FindObjectOfType<T>();
-    return $" | {typeof(T).Name} {(monster ? $"{Show(monster.transform.position)} velocity {Show(monster.GetComponent<Rigidbody2D>().velocity)}" : "gone")}";
+    return $" | {typeof(T).Name} {(monster ? Body(monster) : "gone")}";
 }
+
+static string Body(Component unit) => $"{Show(unit.transform.position)} velocity {Show(unit.GetComponent<Rigidbody2D>().velocity)}";
 
 static string Show(Vector2 v) => $"({v.x:0.00}, {v.y:0.00})";

@@ -54,8 +54,9 @@ namespace UnityEngine
 
         public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDistanceDelta)
         {
-            var length = (target - current).magnitude;
-            return length <= maxDistanceDelta ? target : current + (target - current) * (maxDistanceDelta / length);
+            var step = target - current;
+            var length = step.magnitude;
+            return length <= maxDistanceDelta ? target : current + step * (maxDistanceDelta / length);
         }
 
         public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => a + (b - a) * Math.Clamp(t, 0f, 1f);

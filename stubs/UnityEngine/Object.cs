@@ -32,7 +32,7 @@ namespace UnityEngine
             return copy as T ?? copy.components[source.components.IndexOf(original as Component)] as T;
         }
 
-        public static T FindObjectOfType<T>() where T : Object => PlayerLoop.objects.SelectMany(o => o.components).OfType<T>().FirstOrDefault();
+        public static T FindObjectOfType<T>() where T : Object => PlayerLoop.Components().OfType<T>().FirstOrDefault();
     }
 
     public class GameObject : Object

@@ -47,9 +47,8 @@ public class MovableAndBouncingMonster : Monster
             if (direction.x < 0)
             {
                 direction.x *= -1;
-                // Flipping only when the direction changes keeps the sprite matched to where the
-                // monster is heading.
-                sprite.flipX = !sprite.flipX;
+                // Turning the transform, as at an edge, keeps the ground probe ahead of the monster.
+                transform.eulerAngles = new Vector3(0, -180, 0);
             }
 
             GoToTarget();
@@ -63,7 +62,7 @@ public class MovableAndBouncingMonster : Monster
             if (direction.x > 0)
             {
                 direction.x *= -1;
-                sprite.flipX = !sprite.flipX;
+                transform.eulerAngles = new Vector3(0, 0, 0);
             }
             GoToTarget();
             return;
@@ -83,8 +82,8 @@ public class MovableAndBouncingMonster : Monster
             if (direction.x < 0)
             {
                 direction.x *= -1;
-                // At an edge the monster turns back by rotating the whole transform, unlike the
-                // chase, which flips the sprite.
+                // At an edge the monster turns back by rotating the whole transform, as the chase
+                // does.
                 transform.eulerAngles = new Vector3(0, -180, 0);
             }
             else

@@ -197,7 +197,10 @@ public class GameTests
         MoveTo(Player, 28, 0.5f);
         Frames(5);
         Assert.InRange(bouncer.transform.position.x, 31.6f, 31.8f);
-        Assert.True(bouncer.GetComponent<SpriteRenderer>().flipX);
+        Assert.Equal(0f, bouncer.transform.eulerAngles.y);
+        MoveTo(Player, 0, 0.5f);
+        Frames(10);
+        Assert.InRange(bouncer.transform.position.x, 31.5f, 32f);
     }
 
     [Fact]

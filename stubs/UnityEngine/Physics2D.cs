@@ -85,7 +85,7 @@ namespace UnityEngine
 
         public static Collider2D OverlapCircle(Vector2 point, float radius, int layerMask) => Colliders(layerMask).FirstOrDefault(c => c.Distance(point) <= radius);
 
-        static IEnumerable<Collider2D> Colliders(int layerMask) => PlayerLoop.objects.Where(o => (layerMask & 1 << o.layer) != 0).SelectMany(o => o.components).OfType<Collider2D>();
+        static IEnumerable<Collider2D> Colliders(int layerMask) => PlayerLoop.Components().OfType<Collider2D>().Where(c => (layerMask & 1 << c.gameObject.layer) != 0);
 
         // Narrows [near, far] to where the ray lies between min and max on one axis.
         static bool Slab(float origin, float direction, float min, float max, ref float near, ref float far)
